@@ -279,6 +279,7 @@ namespace AirAssault
 						powerupList[a].Carrier.CurState == FlyingObjectStates.DEAD)
 						{
 							powerupList[a].IsDropped = true;
+							powerupList[a].ForPlayer = powerupList[a].Carrier.ShotBy;
 						}
 					
 					// GivenItem latches so each power-up grants its item only once, even though
