@@ -496,13 +496,13 @@ namespace AirAssault {
                     spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.Additive, null, DepthStencilState.Default, null, null, camera.GetTransformation(GraphicsDevice));
                     spriteBatch.End();
 
-                    spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.NonPremultiplied);
+                    spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied);
                     aaGame.UIDraw(spriteBatch, showcard18pt, showcard36pt);
                     spriteBatch.End();
                     break;
                 case GameState.HIGHSCORES:
                     DrawHighScoresAction();
-                    spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.NonPremultiplied);
+                    spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied);
                     if (showSinglePlayerHighScores) {
                         DrawHighScores(spriteBatch);
                     } else {
@@ -512,7 +512,7 @@ namespace AirAssault {
                     break;
                 case GameState.CREDITS:
                     DrawHighScoresAction();
-                    spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.NonPremultiplied);
+                    spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied);
                     DrawCredits(spriteBatch);
 
                     spriteBatch.End();
@@ -557,7 +557,7 @@ namespace AirAssault {
             spriteBatch.End();
 
             //draw main menu items
-            spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.NonPremultiplied);
+            spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied);
 
             menuManager.Draw(spriteBatch);
 
