@@ -4,15 +4,14 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 
 namespace AirAssault.Tests
 {
     /// <summary>
     /// Runs the real Game1 through its own loop and plays a script on SDL's virtual game
-    /// controller, which the game reads as the pad at PlayerIndex.One. The script yields how many
-    /// drawn frames to wait before its next step.
+    /// controllers, which the game reads as the pads at PlayerIndex.One and Two. The script yields
+    /// how many drawn frames to wait before its next step.
     /// </summary>
     class PadGame : Game1
     {
@@ -30,14 +29,22 @@ namespace AirAssault.Tests
             { Buttons.DPadUp, 11 }, { Buttons.DPadDown, 12 }, { Buttons.DPadLeft, 13 }, { Buttons.DPadRight, 14 },
         };
 
+        static readonly List<PadGame> finishedGames = new List<PadGame>();
+
         readonly IEnumerator<int> script;
-        readonly Dictionary<Buttons, int> releaseAt = new Dictionary<Buttons, int>();
-        IntPtr pad;
+        readonly Dictionary<Tuple<IntPtr, Buttons>, int> releaseAt = new Dictionary<Tuple<IntPtr, Buttons>, int>();
+        // Attached once: later games in the process keep reading them as PlayerIndex.One and Two.
+        static readonly IntPtr[] pads = new IntPtr[2];
         int waitUntil;
         Exception failure;
 
         public int Draws { get; private set; }
         public bool Finished { get; private set; }
+
+        /// <summary>
+        /// The pad that Press, Hold and LeftStick act on: PlayerIndex.One unless set.
+        /// </summary>
+        public PlayerIndex Pad { get; set; }
 
         PadGame(Func<PadGame, IEnumerable<int>> script)
         {
@@ -57,11 +64,14 @@ namespace AirAssault.Tests
             squeeContainer = null;
             gameDialogue = new AudioHelper();
 
+            // A button held when the last game quit would be read as a fresh press.
+            ReleaseAll();
+
             PadGame game = new PadGame(script);
-            using (game)
-            {
-                game.Run();
-            }
+            game.Run();
+            // Disposing a game and starting another one in the same process crashes in SDL's
+            // GL context deletion, so finished games are kept, undisposed, until the process ends.
+            finishedGames.Add(game);
             if (game.failure != null)
             {
                 ExceptionDispatchInfo.Capture(game.failure).Throw();
@@ -71,9 +81,13 @@ namespace AirAssault.Tests
 
         protected override void Update(GameTime gameTime)
         {
-            if (pad == IntPtr.Zero)
+            if (pads[0] == IntPtr.Zero)
             {
-                pad = SDL_JoystickOpen(SDL_JoystickAttachVirtual(1, 6, 15, 0));
+                for (int i = 0; i < pads.Length; i++)
+                {
+                    pads[i] = SDL_JoystickOpen(SDL_JoystickAttachVirtual(1, 6, 15, 0));
+                }
+                ReleaseAll();
             }
             if (!Finished && Draws >= waitUntil)
             {
@@ -99,15 +113,43 @@ namespace AirAssault.Tests
             base.Update(gameTime);
         }
 
+        static void ReleaseAll()
+        {
+            foreach (IntPtr pad in pads)
+            {
+                if (pad != IntPtr.Zero)
+                {
+                    foreach (Buttons button in new List<Buttons>(SdlButtons.Keys) { Buttons.LeftTrigger, Buttons.RightTrigger })
+                    {
+                        Set(pad, button, false);
+                    }
+                    SDL_JoystickSetVirtualAxis(pad, 0, 0);
+                    SDL_JoystickSetVirtualAxis(pad, 1, 0);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The last frame drawn after CaptureScreen was set, 1280 by 720.
+        /// </summary>
+        public Color[] Screen { get; private set; }
+        public bool CaptureScreen { get; set; }
+
         protected override void Draw(GameTime gameTime)
         {
             base.Draw(gameTime);
             Draws++;
-            foreach (KeyValuePair<Buttons, int> release in new List<KeyValuePair<Buttons, int>>(releaseAt))
+            if (CaptureScreen)
+            {
+                Screen = new Color[ScreenWidth * ScreenHeight];
+                GraphicsDevice.GetBackBufferData(Screen);
+                CaptureScreen = false;
+            }
+            foreach (KeyValuePair<Tuple<IntPtr, Buttons>, int> release in new List<KeyValuePair<Tuple<IntPtr, Buttons>, int>>(releaseAt))
             {
                 if (Draws >= release.Value)
                 {
-                    Hold(release.Key, false);
+                    Set(release.Key.Item1, release.Key.Item2, false);
                     releaseAt.Remove(release.Key);
                 }
             }
@@ -119,15 +161,21 @@ namespace AirAssault.Tests
         public void Press(Buttons button)
         {
             Hold(button, true);
-            releaseAt[button] = Draws + 3;
+            releaseAt[Tuple.Create(pads[(int)Pad], button)] = Draws + 3;
         }
 
         public void Hold(Buttons button, bool down)
         {
+            Set(pads[(int)Pad], button, down);
+        }
+
+        static void Set(IntPtr pad, Buttons button, bool down)
+        {
             if (button == Buttons.LeftTrigger || button == Buttons.RightTrigger)
             {
+                // The game controller mapping reads the axis' whole range: its bottom is a trigger at rest.
                 SDL_JoystickSetVirtualAxis(pad, button == Buttons.LeftTrigger ? LeftTriggerAxis : RightTriggerAxis,
-                                           down ? short.MaxValue : (short)0);
+                                           down ? short.MaxValue : short.MinValue);
             }
             else
             {
@@ -140,8 +188,23 @@ namespace AirAssault.Tests
         /// </summary>
         public void LeftStick(float x, float y)
         {
-            SDL_JoystickSetVirtualAxis(pad, 0, (short)(x * short.MaxValue));
-            SDL_JoystickSetVirtualAxis(pad, 1, (short)(-y * short.MaxValue));
+            SDL_JoystickSetVirtualAxis(pads[(int)Pad], 0, (short)(x * short.MaxValue));
+            SDL_JoystickSetVirtualAxis(pads[(int)Pad], 1, (short)(-y * short.MaxValue));
+        }
+
+        /// <summary>
+        /// Waits a frame at a time until the condition holds; fails after maxDraws frames.
+        /// </summary>
+        public IEnumerable<int> Until(Func<bool> condition, int maxDraws, string what)
+        {
+            for (int i = 0; !condition(); i++)
+            {
+                if (i == maxDraws)
+                {
+                    throw new TimeoutException("Timed out waiting for " + what);
+                }
+                yield return 1;
+            }
         }
 
         /// <summary>
@@ -172,6 +235,14 @@ namespace AirAssault.Tests
         public AirAssaultGame Onslaught
         {
             get { return Field<AirAssaultGame>(this, "aaGame"); }
+        }
+
+        /// <summary>
+        /// One of the Onslaught's lists of objects, such as "flyingObjectList".
+        /// </summary>
+        public List<T> Parts<T>(string listName)
+        {
+            return Field<List<T>>(Onslaught, listName);
         }
     }
 }
