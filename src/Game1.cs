@@ -479,7 +479,7 @@ namespace AirAssault {
                 case GameState.SINGLEGAME:
                     // World layer uses the camera transform. The later NonPremultiplied pass draws
                     // the HUD without it, so the UI stays fixed on screen.
-                    spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.AlphaBlend, null, DepthStencilState.Default, null, null, camera.GetTransformation(GraphicsDevice));
+                    spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.AlphaBlend, null, DepthStencilState.Default, null, null, camera.GetTransformation(GraphicsDevice));
 
                     aaGame.GameDraw(spriteBatch, showcard18pt);
                     ParticleManager.DrawAlphaBlended(spriteBatch);
@@ -488,7 +488,7 @@ namespace AirAssault {
 
                     spriteBatch.End();
 
-                    spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.NonPremultiplied, null, DepthStencilState.Default, null, null, camera.GetTransformation(GraphicsDevice));
+                    spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied, null, DepthStencilState.Default, null, null, camera.GetTransformation(GraphicsDevice));
                     ParticleManager.DrawNonPremultiplied(spriteBatch);
                     spriteBatch.End();
 
@@ -552,7 +552,7 @@ namespace AirAssault {
             ParticleManager.DrawAlphaBlended(spriteBatch);
             spriteBatch.End();
 
-            spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.NonPremultiplied, null, DepthStencilState.Default, null, null, camera.GetTransformation(GraphicsDevice));
+            spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied, null, DepthStencilState.Default, null, null, camera.GetTransformation(GraphicsDevice));
             ParticleManager.DrawNonPremultiplied(spriteBatch);
             spriteBatch.End();
 
@@ -832,12 +832,12 @@ namespace AirAssault {
                                     new Rectangle(0, 0, ScreenWidth, ScreenHeight),
                                     null, Color.White, 0, Vector2.Zero, SpriteEffects.None, 0.9f);
             spriteBatch.End();
-            spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.AlphaBlend, null, DepthStencilState.Default, null, null, camera.GetTransformation(GraphicsDevice));
+            spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.AlphaBlend, null, DepthStencilState.Default, null, null, camera.GetTransformation(GraphicsDevice));
             menuManager.Draw(spriteBatch);
             ParticleManager.DrawAlphaBlended(spriteBatch);
             spriteBatch.End();
 
-            spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.NonPremultiplied, null, DepthStencilState.Default, null, null, camera.GetTransformation(GraphicsDevice));
+            spriteBatch.Begin(SpriteSortMode.BackToFront, BlendState.NonPremultiplied, null, DepthStencilState.Default, null, null, camera.GetTransformation(GraphicsDevice));
             ParticleManager.DrawNonPremultiplied(spriteBatch);
             spriteBatch.End();
         }

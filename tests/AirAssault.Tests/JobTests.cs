@@ -432,6 +432,13 @@ namespace AirAssault.Tests
             game.Press(Buttons.Y);
             yield return 10;
             Assert.Equal(new[] { SignInMessage }, Messages());
+            game.CaptureScreen = true;
+            yield return 2;
+            int lineSpacing = Game1.showcard18pt.LineSpacing;
+            Rectangle foot = new Rectangle((int)Base(game).Pos.X - 32, Game1.TitleSafeArea.Bottom - 2 * lineSpacing, 64, 2 * lineSpacing);
+            Assert.True(Enumerable.Range(foot.Top, foot.Height)
+                .Any(y => Enumerable.Range(foot.Left, foot.Width).Any(x => game.Screen[y * Game1.ScreenWidth + x] == Color.Red)),
+                "the sign-in line is not to be seen over the base");
 
             game.Press(Buttons.B);
             yield return 10;
