@@ -421,8 +421,7 @@ namespace AirAssault.Tests
             game.CaptureScreen = true;
             yield return 2;
             Rectangle title = new Rectangle(Game1.ScreenWidth / 2 - 300, Game1.TitleSafeArea.Top, 600, 40);
-            Assert.True(Enumerable.Range(title.Top, title.Height)
-                .Any(y => Enumerable.Range(title.Left, title.Width).Any(x => game.Screen[y * Game1.ScreenWidth + x] == Color.HotPink)),
+            Assert.True(game.Shows(Color.HotPink, title),
                 "TRIAL COMPLETE is not to be seen on the dialog");
 
             game.Press(Buttons.Start);
@@ -436,8 +435,7 @@ namespace AirAssault.Tests
             yield return 2;
             int lineSpacing = Game1.showcard18pt.LineSpacing;
             Rectangle foot = new Rectangle((int)Base(game).Pos.X - 32, Game1.TitleSafeArea.Bottom - 2 * lineSpacing, 64, 2 * lineSpacing);
-            Assert.True(Enumerable.Range(foot.Top, foot.Height)
-                .Any(y => Enumerable.Range(foot.Left, foot.Width).Any(x => game.Screen[y * Game1.ScreenWidth + x] == Color.Red)),
+            Assert.True(game.Shows(Color.Red, foot),
                 "the sign-in line is not to be seen over the base");
 
             game.Press(Buttons.B);

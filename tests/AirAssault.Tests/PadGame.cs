@@ -135,6 +135,24 @@ namespace AirAssault.Tests
         public Color[] Screen { get; private set; }
         public bool CaptureScreen { get; set; }
 
+        /// <summary>
+        /// Whether the captured screen holds a pixel of this colour inside the area.
+        /// </summary>
+        public bool Shows(Color color, Rectangle area)
+        {
+            for (int y = area.Top; y < area.Bottom; y++)
+            {
+                for (int x = area.Left; x < area.Right; x++)
+                {
+                    if (Screen[y * ScreenWidth + x] == color)
+                    {
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
         protected override void Draw(GameTime gameTime)
         {
             base.Draw(gameTime);
