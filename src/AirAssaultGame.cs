@@ -978,9 +978,9 @@ namespace AirAssault
 				string playerScore = "Score: " + missileBaseList[i].Score.ToString();
 				Vector2 measure = Game1.showcard18pt.MeasureString(playerScore);
 				
-				// The score is right-aligned against drawAreaHS. In multiplayer, only its Y comes
-				// from the per-player position.
-				Vector2 pos = new Vector2(drawAreaHS.Right - measure.X - 10, 
+				// The score is right-aligned against drawAreaHS. In multiplayer, it is right-aligned
+				// at the per-player position.
+				Vector2 pos = new Vector2((singlePlayer ? drawAreaHS.Right - 10 : scorePos.X) - measure.X, 
 				    scorePos.Y);
 					
 				spriteBatch.DrawString(Game1.showcard18pt, playerScore,
@@ -1585,8 +1585,9 @@ namespace AirAssault
 			if (!gameOver && gamePaused)
 			{
 				// Only the player who paused can resume, but any player can leave for the menu.
-				if (Game1.IsButtonHit(pausingPlayer, Buttons.Start) ||
-					Game1.IsButtonHit(pausingPlayer, Buttons.A))
+				if (missileBase.GamerIndex == pausingPlayer &&
+					(Game1.IsButtonHit(pausingPlayer, Buttons.Start) ||
+					Game1.IsButtonHit(pausingPlayer, Buttons.A)))
 				{
 					gamePaused = false;
 				}

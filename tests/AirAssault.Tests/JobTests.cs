@@ -303,8 +303,18 @@ namespace AirAssault.Tests
             yield return 10;
             Assert.False(PadGame.Field<bool>(onslaught, "gamePaused"));
 
+            // With two players, the first pad's pause holds past the second base's input, and
+            // each score is right-aligned at its own player's place.
+            onslaught.InitializeMulitPlayerGame(true, true, false, false, "One", "Two", "", "");
+            yield return 10;
             game.Press(Buttons.Start);
             yield return 10;
+            Assert.True(PadGame.Field<bool>(onslaught, "gamePaused"));
+            game.CaptureScreen = true;
+            yield return 1;
+            int lineSpacing = Game1.showcard18pt.LineSpacing, scoreY = Game1.TitleSafeArea.Top - lineSpacing;
+            Assert.True(game.Shows(Color.Black, new Rectangle(260, scoreY, 40, lineSpacing)), "player one's score");
+            Assert.True(game.Shows(Color.Black, new Rectangle(760, scoreY, 40, lineSpacing)), "player two's score");
             game.Press(Buttons.B);
             yield return 10;
             Assert.Equal(GameState.MAINMENU, Game1.gameState);
