@@ -149,9 +149,12 @@ namespace AirAssault
         {
             var segmentLengthSquared = (lineEnd.X - lineStart.X) * (lineEnd.X - lineStart.X) + 
                                        (lineEnd.Y - lineStart.Y) * (lineEnd.Y - lineStart.Y);
-            // This is the 2D cross product divided by the squared length. The result is the
-            // distance to the infinite line through both points, not clamped to the segment ends.
-            // Equal endpoints divide by zero.
+            // Past either end, the nearest end is the nearest point of the segment.
+            var t = ((pt.X - lineStart.X) * (lineEnd.X - lineStart.X) + (pt.Y - lineStart.Y) * (lineEnd.Y - lineStart.Y)) / segmentLengthSquared;
+            if (t < 0 || t > 1)
+                return Math.Min(Vector2.Distance(pt, lineStart), Vector2.Distance(pt, lineEnd));
+            // This is the 2D cross product divided by the squared length, giving the distance to
+            // the line through both points. Equal endpoints divide by zero.
             var v = ((lineStart.Y - pt.Y) * (lineEnd.X - lineStart.X) - (lineStart.X - pt.X) * (lineEnd.Y - lineStart.Y)) / segmentLengthSquared;
             var length = Math.Abs(v) * Math.Sqrt(segmentLengthSquared);
             return (float)length;

@@ -40,12 +40,12 @@ namespace AirAssault.Tests
         }
 
         [Fact]
-        public void DistanceToASegmentIsTheDistanceToItsLineEvenPastTheEnds()
+        public void DistanceToASegmentIsTheDistanceToItsLineOrPastTheEndsToTheNearestEnd()
         {
             Vector2 start = new Vector2(0, 0), end = new Vector2(10, 0);
 
             Assert.Equal(5f, GameHelpers.DistancePointToSegment(new Vector2(5, 5), start, end), 4);
-            Assert.Equal(3f, GameHelpers.DistancePointToSegment(new Vector2(20, -3), start, end), 4);
+            Assert.Equal(5f, GameHelpers.DistancePointToSegment(new Vector2(14, -3), start, end), 4);
         }
 
         [Fact]
