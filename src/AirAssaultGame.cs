@@ -836,6 +836,7 @@ namespace AirAssault
 						if (gameIsOver)
 						{
 							gameOver = true;
+							remainderTime = currentTime - secondTimer;
 							MediaPlayer.Stop();
 							// Single player records one entry per base, which is always exactly
 							// one. Multiplayer records a single combined entry with names cut to 5
@@ -2174,9 +2175,8 @@ namespace AirAssault
 						if (i == flyingObjectList.Count - 1)
 						{
 							wrapAround = true;
-							// The loop's i++ runs right after this, so index 0 itself is skipped
-							// on the wrap-around pass.
-							i = 0;
+							// The loop's i++ runs right after this and brings i to index 0.
+							i = -1;
 						}
 					}
 					else

@@ -59,6 +59,7 @@ namespace AirAssault
 
         public static void ResetCoinHeights()
         {
+            LayerCounter = 0;
             if (coinFloorHeight != null)
             {
                 for (int i = 0; i < coinFloorHeight.Length; i++)
@@ -180,8 +181,7 @@ namespace AirAssault
             size = new Vector2(32f, 32f);
             origin = new Vector2(32f, 32f);
             // Each new coin gets a slightly smaller layer so later coins draw in a consistent
-            // order. The counter is never reset, so after about 4900 coins the layer drops below
-            // zero.
+            // order. ResetCoinHeights starts the counter again for each game.
             layer = 0.49f - LayerCounter;
             LayerCounter += 0.0001f;
         }

@@ -324,6 +324,7 @@ namespace AirAssault
                     else
                     {
                         data = CreateDefaultPlayerData(gamerName);
+                        Game1.squeeContainer.Dispose();
                     }
                 }
                 else
