@@ -63,10 +63,10 @@ namespace AirAssault
 		
 		int remainderTime = 0;
 		
-		Game gameType1;
-		ContentManager Content1;
-		GraphicsDevice graphics1;
-		SpriteBatch spritebatch1;
+		Game game;
+		ContentManager content;
+		GraphicsDevice graphicsDevice;
+		SpriteBatch spriteBatch;
 		
 		int conversationTimer = 0;
 		int convDelayAmount = 0;
@@ -77,12 +77,12 @@ namespace AirAssault
 		Rectangle drawAreaHS;
 		#endregion
 		
-		public AirAssaultGame(Game gameType, ContentManager Content, GraphicsDevice graphics, SpriteBatch spritebatch)
+		public AirAssaultGame(Game game, ContentManager content, GraphicsDevice graphicsDevice, SpriteBatch spriteBatch)
 		{
-			gameType1 = gameType;
-			Content1 = Content;
-			graphics1 = graphics;	
-			spritebatch1 = spritebatch;
+			this.game = game;
+			this.content = content;
+			this.graphicsDevice = graphicsDevice;	
+			this.spriteBatch = spriteBatch;
 			
 			gameOverTargPos = Game1.TitleSafeArea.Top;
 		}
@@ -1057,13 +1057,13 @@ namespace AirAssault
 			}
 			string timePlayedString = string.Format("Time: {0:0.00}'", timePlayed);
 			
-			Vector2 testPos = new Vector2(drawAreaHS.Left + 10,
+			Vector2 timePos = new Vector2(drawAreaHS.Left + 10,
 			    Game1.TitleSafeArea.Top - Game1.showcard18pt.LineSpacing);
 				
 			spriteBatch.DrawString(Game1.showcard18pt, timePlayedString,
-			    new Vector2(testPos.X + 1.0f, testPos.Y + 1.0f), Color.Black, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.22f);
+			    new Vector2(timePos.X + 1.0f, timePos.Y + 1.0f), Color.Black, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.22f);
 			    
-			spriteBatch.DrawString(Game1.showcard18pt, timePlayedString, testPos, Color.White, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.21f);
+			spriteBatch.DrawString(Game1.showcard18pt, timePlayedString, timePos, Color.White, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.21f);
 			
 			//Draw pause screen
 			if (gamePaused)
@@ -1113,23 +1113,23 @@ namespace AirAssault
 					trialPos, Color.HotPink, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.14f);
 				
 				//draw "unlocked extra bonus" text
-				String tString = "UNLOCK SQUEE PIG BONUS";
-				Vector2 bonusMeasure1 = Game1.showcard24pt.MeasureString(tString);
+				String unlockString = "UNLOCK SQUEE PIG BONUS";
+				Vector2 bonusMeasure1 = Game1.showcard24pt.MeasureString(unlockString);
 				Vector2 bonusPos1 = new Vector2(
 					trialDialogRect.Center.X - (bonusMeasure1.X / 2),
 					trialDialogRect.Center.Y - 48 - Game1.showcard24pt.LineSpacing);
 					
-				spriteBatch.DrawString(Game1.showcard24pt, tString, bonusPos1,
+				spriteBatch.DrawString(Game1.showcard24pt, unlockString, bonusPos1,
 					Color.HotPink, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.08f);
 				
 				//draw "+5,000 points" text
-				String stString = "+5000 POINTS";
-				Vector2 bonusMeasure2 = Game1.showcard24pt.MeasureString(stString);
+				String pointsString = "+5000 POINTS";
+				Vector2 bonusMeasure2 = Game1.showcard24pt.MeasureString(pointsString);
 				Vector2 bonusPos2 = new Vector2(
 					trialDialogRect.Center.X - (bonusMeasure2.X / 2),
 					trialDialogRect.Center.Y + 48);
 					
-				spriteBatch.DrawString(Game1.showcard24pt, stString, bonusPos2,
+				spriteBatch.DrawString(Game1.showcard24pt, pointsString, bonusPos2,
 					Color.YellowGreen, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, 0.08f);
 				
 				//draw cute animated squee pig!
@@ -1518,8 +1518,8 @@ namespace AirAssault
 					if (!Guide.IsVisible)
 					{
 						String message = "Please sign in with Xbox Live account!";
-						Vector2 tempWidth = Game1.showcard18pt.MeasureString(message);
-						FloatingText.QueueMessage((int)(Game1.TitleSafeArea.Center.X - (tempWidth.X / 2.0f)),
+						Vector2 measure = Game1.showcard18pt.MeasureString(message);
+						FloatingText.QueueMessage((int)(Game1.TitleSafeArea.Center.X - (measure.X / 2.0f)),
 							Game1.TitleSafeArea.Bottom - (Game1.showcard18pt.LineSpacing / 2), 3000, message, Color.Red, false, true, false, true);
 					}
 				}
@@ -1618,8 +1618,8 @@ namespace AirAssault
 					else
 					{
 						String message = "Please sign in with Xbox Live account!";
-						Vector2 tempWidth = Game1.showcard18pt.MeasureString(message);
-						FloatingText.QueueMessage((int)(Game1.TitleSafeArea.Center.X - (tempWidth.X / 2.0f)),
+						Vector2 measure = Game1.showcard18pt.MeasureString(message);
+						FloatingText.QueueMessage((int)(Game1.TitleSafeArea.Center.X - (measure.X / 2.0f)),
 							Game1.TitleSafeArea.Bottom - (Game1.showcard18pt.LineSpacing * 2), 3000, message, Color.Red, false,
 							true, false, true);
 					}
@@ -2389,17 +2389,16 @@ namespace AirAssault
 				return;
 			}
 			
-			String  message2 = "Main Menu";
-			Vector2 measure = Game1.showcard18pt.MeasureString(message2);
+			Vector2 measure = Game1.showcard18pt.MeasureString(message);
 			// When right-aligned, pos marks the right edge of the text. The button sits 32 px to
 			// its left, and the white text is placed after the button.
 			Vector2 ipos = new Vector2(pos.X - measure.X, pos.Y);
 			rect = new Rectangle((int)(ipos.X - 32.0f), (int)pos.Y, 28, 28);
 			sb.Draw(Game1.xbBbtnTex, rect, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, baseLayer);
 			
-			sb.DrawString(Game1.showcard18pt, message2, new Vector2(ipos.X + 1.0f, ipos.Y + 1.0f), Color.Black, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, baseLayer - 0.001f);
+			sb.DrawString(Game1.showcard18pt, message, new Vector2(ipos.X + 1.0f, ipos.Y + 1.0f), Color.Black, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, baseLayer - 0.001f);
 			
-			sb.DrawString(Game1.showcard18pt, message2, new Vector2(rect.Right + 3, rect.Top), Color.White, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, baseLayer - 0.002f);
+			sb.DrawString(Game1.showcard18pt, message, new Vector2(rect.Right + 3, rect.Top), Color.White, 0.0f, Vector2.Zero, 1.0f, SpriteEffects.None, baseLayer - 0.002f);
 		}
 		
 		private void DrawAgainMessage(Vector2 pos, SpriteBatch sb)
