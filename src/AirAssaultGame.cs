@@ -1050,10 +1050,10 @@ namespace AirAssault
 			
 			// The live timer adds the fraction of the current second. After game over the fraction
 			// comes from remainderTime instead.
-			float timePlayed = totalSecondsElapsed + ((float)currentTime - (float)secondTimer) / 1000.0f;
+			float timePlayed = totalSecondsElapsed + (currentTime - secondTimer) / 1000.0f;
 			if (gameOver)
 			{
-				timePlayed = (float)totalSecondsElapsed + ((float)remainderTime / 1000.0f);
+				timePlayed = totalSecondsElapsed + (remainderTime / 1000.0f);
 			}
 			string timePlayedString = string.Format("Time: {0:0.00}'", timePlayed);
 			

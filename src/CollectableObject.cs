@@ -75,7 +75,7 @@ namespace AirAssault
         /// </summary>
         public static int GetStackBinNumber(float xPos)
         {
-            float testVal = xPos / (float)CoinSize;
+            float testVal = xPos / CoinSize;
 
             int floorValue = (int)(testVal);
             int roundValue = (int)(testVal + 0.5f);

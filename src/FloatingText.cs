@@ -38,7 +38,7 @@ namespace AirAssault
                 // Text that fades in starts fully transparent. The shadow keeps alpha 255 until
                 // the first Update sets both.
                 if (fadeIn)
-                    color.A = (byte)(0);
+                    color.A = 0;
                 peakReached = false;
             }
 
@@ -53,7 +53,7 @@ namespace AirAssault
                 fadeIn = FadeIn;
                 fadeOut = FadeOut;
                 if (fadeIn)
-                    color.A = (byte)(0);
+                    color.A = 0;
                 peakReached = false;
                 bigMessage = big;
                 isFrozen = frozen;
@@ -200,7 +200,7 @@ namespace AirAssault
                 if (msgList[i].FadeIn && msgList[i].CurrentTime < msgList[i].Duration / 2)
                 {
                     // With a duration of 1000 and 250 ms elapsed, amt is 0.5 and alpha is 127.
-                    float amt = msgList[i].CurrentTime / ((float)msgList[i].Duration / 2f);
+                    float amt = msgList[i].CurrentTime / (msgList[i].Duration / 2f);
                     float alpha = (255 * amt);
                     msgList[i].Alpha = (byte)alpha;
                     msgList[i].ShadowAlpha = (byte)alpha;
@@ -210,7 +210,7 @@ namespace AirAssault
                 // clamp at zero matters because time can pass the duration before removal.
                 if (msgList[i].FadeOut && msgList[i].CurrentTime > msgList[i].Duration / 2)
                 {
-                    float amt = 1 - ((msgList[i].CurrentTime - (float)msgList[i].Duration / 2f) / ((float)msgList[i].Duration / 2f));
+                    float amt = 1 - ((msgList[i].CurrentTime - msgList[i].Duration / 2f) / (msgList[i].Duration / 2f));
                     if (amt < 0)
                         amt = 0;
                     float alpha = (255 * amt);

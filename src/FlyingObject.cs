@@ -230,7 +230,7 @@ namespace AirAssault
                     case FlyingObjectType.DIVEBOMBER:
                             // Next(-10, 11) gives -10..10, so the drift is -1.0 to 1.0 px per
                             // frame, while the fall starts at 3 px per frame.
-                            float vx = (float)Game1.randomNumber.Next(-10, 11) / 10f;
+                            float vx = Game1.randomNumber.Next(-10, 11) / 10f;
                             float vy = 3.0f;
 
                             vel = new Vector2(vx, vy);
@@ -289,12 +289,12 @@ namespace AirAssault
             if (x < 0)
             {
                 flip = SpriteEffects.None;
-                vel = new Vector2((float)Game1.randomNumber.Next(300, 600) / 100f, 0);
+                vel = new Vector2(Game1.randomNumber.Next(300, 600) / 100f, 0);
             }
             else
             {
                 flip = SpriteEffects.FlipHorizontally;
-                vel = new Vector2((float)Game1.randomNumber.Next(-600, -300) / 100f, 0);
+                vel = new Vector2(Game1.randomNumber.Next(-600, -300) / 100f, 0);
             }
 
             flyingObjectIndex = index;
@@ -475,8 +475,6 @@ namespace AirAssault
         public void Update(GameTime gameTime)
         {
             currentTime += gameTime.ElapsedGameTime.Milliseconds;
-            // Unused below. Movement is per frame, not scaled by time.
-            float deltaSeconds = (float)gameTime.ElapsedGameTime.Milliseconds / 1000;
 
             // The animation frame advances roughly every 95 ms, regardless of frame rate.
             if(currentTime - lastTime > 95)
@@ -608,7 +606,7 @@ namespace AirAssault
                     {
                         // Multiplying by 0.7 with integer truncation reaches 0 in about a dozen
                         // frames from 255, since small values truncate to 0.
-                        ninjaAlpha = (int)((float)ninjaAlpha * 0.7f);
+                        ninjaAlpha = (int)(ninjaAlpha * 0.7f);
 
                         if (ninjaAlpha <= 0)
                         {

@@ -365,13 +365,13 @@ namespace AirAssault {
                         float x = TitleSafeArea.Center.X - 234 + ((float)randomNumber.Next(0, 101) / 100) * 468;
                         // Vertical speed falls in [-1.00, 0.99]; Random.Next excludes its upper
                         // bound.
-                        float vy = (float)randomNumber.Next(-100, 100) / 100f;
+                        float vy = randomNumber.Next(-100, 100) / 100f;
                         ParticleManager.AddParticle(x, 544, GameHelpers.GenerateRandomAngle(), true, 1500, 4, Color.White, 0.10f, vy, -1f, 32, 0, 0.11f, true, false, false);
                         x = TitleSafeArea.Center.X - 234 + ((float)randomNumber.Next(0, 101) / 100) * 468;
-                        vy = (float)randomNumber.Next(-100, 100) / 100f;
+                        vy = randomNumber.Next(-100, 100) / 100f;
                         ParticleManager.AddParticle(x, 544, GameHelpers.GenerateRandomAngle(), true, 1500, 4, Color.White, 0.10f, vy, -1f, 32, 0, 0.11f, true, false, false);
                         x = TitleSafeArea.Center.X - 234 + ((float)randomNumber.Next(0, 101) / 100) * 468;
-                        vy = (float)randomNumber.Next(-100, 100) / 100f;
+                        vy = randomNumber.Next(-100, 100) / 100f;
                         ParticleManager.AddParticle(x, 544, GameHelpers.GenerateRandomAngle(), true, 1500, 4, Color.White, 0.10f, vy, -1f, 32, 0, 0.11f, true, false, false);
                         
                     }

@@ -249,11 +249,11 @@ namespace AirAssault
         //Color generator for colors similar to fire
         public static Color GenerateRandomFireColor()
         {
-            byte aByte = (byte)255;
-            byte bByte = (byte)Game1.randomNumber.Next(0, 256);
-            byte cByte = (byte)0;
+            byte redValue = 255;
+            byte greenValue = (byte)Game1.randomNumber.Next(0, 256);
+            byte blueValue = 0;
 
-            Color randomColor = new Color((int)aByte, (int)bByte, (int)cByte);
+            Color randomColor = new Color((int)redValue, (int)greenValue, (int)blueValue);
 
             return randomColor;
         }

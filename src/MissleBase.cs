@@ -188,16 +188,15 @@ namespace AirAssault
                 {
                     // Each tick spawns 5 smoke and 5 fire particles, each at a random x across the
                     // base width, from pos.X - hitRadius to pos.X + hitRadius.
-                    int i;
-                    for (i = 0; i < 5; i += 1)
+                    for (int i = 0; i < 5; i++)
                     {
-                        float x = pos.X - hitRadius + (hitRadius * 2) * ((float)Game1.randomNumber.Next(0, 101)) / 100;
+                        float x = pos.X - hitRadius + (hitRadius * 2) * Game1.randomNumber.Next(0, 101) / 100;
                         //add smoke
                         ParticleManager.AddParticle(x, pos.Y + hitRadius,
                                                     GameHelpers.GenerateRandomAngle(),
                                                     true, 4000, 2, Color.Gray,
                                                     0.1f, 0, -2f, 40, 2, 0.3f, true, false, false);
-                        x = pos.X - hitRadius + (hitRadius * 2) * ((float)Game1.randomNumber.Next(0, 101)) / 100;
+                        x = pos.X - hitRadius + (hitRadius * 2) * Game1.randomNumber.Next(0, 101) / 100;
                         //add fire
                         ParticleManager.AddParticle(x, pos.Y + hitRadius,
                                                     GameHelpers.GenerateRandomAngle(),

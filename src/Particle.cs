@@ -180,7 +180,7 @@ namespace AirAssault
                         // Alpha falls in a straight line with elapsed time. For example, with
                         // duration 500, alpha is about 255*0.4, or 102, at 300 ms, and it is held
                         // at 0 once the time passes the duration.
-                        float scale = 1 - (((float)currentTime) / ((float)duration));
+                        float scale = 1 - ((float)currentTime / duration);
                         float newA = 255 * scale;
 
 

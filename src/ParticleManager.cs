@@ -202,7 +202,7 @@ namespace AirAssault
 
             // This is the vertical step between particles. For example, a height of 200 spread
             // over 50 particles stacks them 4 pixels apart.
-            float dX = (height / (float)particles);
+            float dX = (height / particles);
 
             for (int j = 0; j < particles; j++)
             {
