@@ -949,7 +949,7 @@ namespace AirAssault
 			}
 			
 			spriteBatch.Draw(foreTexture,
-				new Rectangle(0, 600, 1280, 164), null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.2f);
+				new Rectangle(0, 600, Game1.ScreenWidth, 164), null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, 0.2f);
         }
 		
 		public void UIDraw(SpriteBatch spriteBatch, SpriteFont font, SpriteFont bigFont)

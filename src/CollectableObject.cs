@@ -178,7 +178,7 @@ namespace AirAssault
             pos = position;
             rot = GameHelpers.GenerateRandomAngle();
             vel = new Vector2(Game1.randomNumber.Next(-30, 30) / 10f, 0.1f);
-            size = new Vector2(32f, 32f);
+            size = new Vector2(CoinSize, CoinSize);
             origin = new Vector2(32f, 32f);
             // Each new coin gets a slightly smaller layer so later coins draw in a consistent
             // order. ResetCoinHeights starts the counter again for each game.

@@ -233,8 +233,8 @@ namespace AirAssault {
 
             // Camera looks at the centre of the 1280x720 screen at zoom 1, so its transform keeps
             // world and screen coordinates aligned.
-            camera = new Camera2D(640, 360, false, false, 0, 0);
-            camera.SetFocus(new Vector2(640, 360));
+            camera = new Camera2D(CenterScreenX, CenterScreenY, false, false, 0, 0);
+            camera.SetFocus(new Vector2(CenterScreenX, CenterScreenY));
             camera.Zoom = 1.0f;
 
             int vert_offset = 30;
