@@ -319,13 +319,13 @@ namespace AirAssault
                         data.GamerTag = gamerName;
 
                         reader.Close();
-                        Game1.squeeContainer.Dispose();
                     }
                     else
                     {
                         data = CreateDefaultPlayerData(gamerName);
-                        Game1.squeeContainer.Dispose();
                     }
+
+                    Game1.squeeContainer.Dispose();
                 }
                 else
                 {
